@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class DisableLight : MonoBehaviour
+{
+    private void Awake()
+    {
+        gameObject.SetActive(false);
+    }
+}

@@ -1,0 +1,33 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+public class WinPanel : UIPanel
+{
+    [SerializeField] private Button _restartButton;
+    [SerializeField] private Button _homeButton;
+
+    private void OnEnable()
+    {
+        _restartButton.onClick.AddListener(ClickRestartButton);
+        _homeButton.onClick.AddListener(ClickHomeButton);
+    }
+    
+    private void OnDisable()
+    {
+        _restartButton.onClick.RemoveListener(ClickRestartButton);
+        _homeButton.onClick.RemoveListener(ClickHomeButton);
+    }
+
+    private void ClickRestartButton()
+    {
+        G.audio.PlaySFX("ButtonClick");
+        SceneManager.LoadScene("Game");
+    }
+
+    private void ClickHomeButton()
+    {
+        G.audio.PlaySFX("ButtonClick");
+        SceneManager.LoadScene("Menu");
+    }
+}
