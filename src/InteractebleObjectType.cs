@@ -1,0 +1,8 @@
+/// <summary>
+/// How RaycastDetector treats an interactable on click.
+/// </summary>
+public enum InteractebleObjectType
+{
+    PickUpable,
+    Clickable
+}
