@@ -9,6 +9,6 @@ public class GameBootstrap : MonoBehaviour
 
     private void Awake()
     {
-
+        _gameUI.Initialize();
     }
 }

@@ -25,6 +25,7 @@ public class MenuPanel : UIPanel
     private void ClickStartButton()
     {
         G.audio.PlaySFX("ButtonClick");
+        SceneManager.LoadScene("Game");
     }
 
     private void ClickSettingsButton()

@@ -1,0 +1,51 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+
+/// <summary>Starts the example as the README does and types commands into it, keeping what it prints.</summary>
+public static class Play
+{
+    public static string SaveFolder;
+
+    public static string SavePath => Path.Combine(SaveFolder, "savegame.json");
+
+    /// <summary>A new start; the save folder is fresh unless keepSave.</summary>
+    public static string Start(bool keepSave = false, string saveJson = null)
+    {
+        if (!keepSave)
+        {
+            SaveFolder = Directory.CreateTempSubdirectory().FullName;
+        }
+        if (saveJson != null)
+        {
+            File.WriteAllText(SavePath, saveJson);
+        }
+        Application.persistentDataPath = SaveFolder;
+        return Capture(Host.Start);
+    }
+
+    public static string Run(params string[] lines) => Capture(() => lines.ToList().ForEach(Host.Execute));
+
+    public static string Show(string name) => Run("show " + name).Trim();
+
+    public static bool Active(string name) => Show(name).Contains("active=True");
+
+    public static float Mixer(string name) => Scenes.Mixer.GetFloat(name, out var v) ? v : float.NaN;
+
+    private static string Capture(Action action)
+    {
+        var output = new StringWriter();
+        var console = Console.Out;
+        Console.SetOut(output);
+        try
+        {
+            action();
+        }
+        finally
+        {
+            Console.SetOut(console);
+        }
+        return output.ToString();
+    }
+}
