@@ -61,6 +61,9 @@ public static class Host
                     }
                 }
                 break;
+            case "focus":
+                EngineHost.SetFocus(name == "on");
+                break;
             case "show":
                 Show(name);
                 break;

@@ -72,6 +72,51 @@ public static class Scenes
             ("losePanel", lose.GetComponent<LosePanel>()),
             ("winPanel", win.GetComponent<WinPanel>()));
         Add<GameBootstrap>(root, ("_gameUI", ui));
+        Player(hud.GetComponent<HUD>());
+    }
+
+    private const int GroundLayer = 8;
+
+    /// <summary>The player at the spawn, facing +z, with the floor, a low ceiling, the bear and the age zones ahead.</summary>
+    private static void Player(HUD hud)
+    {
+        Box("Floor", null, new Vector3(0, -0.5f, 0), new Vector3(200, 1, 200)).gameObject.layer = GroundLayer;
+        Box("LowCeiling", null, new Vector3(-4, 0.85f, 0), new Vector3(2, 0.2f, 2));
+
+        var player = Obj("Player");
+        var camera = Obj("PlayerCamera", player);
+        camera.AddComponent<Camera>();
+        var hands = Add<PlayerHands>(player, ("_handsObjectPoint", Obj("HandPoint", camera, 0, 0, 1.2f).transform));
+        Add<RaycastDetector>(camera, ("_playerHands", hands), ("rayOrigin", camera.transform));
+        Add<PlayerHealth>(player, ("hud", hud));
+        Add<PlayerRigidbodyController>(player,
+            ("playerCamera", camera.GetComponent<Camera>()),
+            ("groundLayers", (LayerMask)(1 << GroundLayer)),
+            ("_bearPosition", Obj("BearPosition", player, 0.4f, 0.6f, 0.3f).transform),
+            ("babyMovement", new AgeMovement { mass = 5, canRun = false, collisionRadius = 0.3f, walkSpeed = 2, runSpeed = 2, crouchSpeed = 1, standHeight = 1, crouchHeight = 0.5f, cameraStandOffset = 0.2f, cameraCrouchOffset = 0.1f }),
+            ("kidMovement", new AgeMovement { mass = 8, collisionRadius = 0.4f, walkSpeed = 4, runSpeed = 7, crouchSpeed = 2, standHeight = 1.5f, crouchHeight = 0.8f, cameraStandOffset = 0.3f }),
+            ("adultMovement", new AgeMovement()),
+            ("oldManMovement", new AgeMovement { mass = 9, walkSpeed = 3, runSpeed = 4, crouchSpeed = 1.5f, standHeight = 1.8f, cameraStandOffset = 0.4f }));
+
+        var bear = Obj("Bear", null, 0, 0.5f, 3);
+        Add<Bear>(bear, ("audioSource", bear.AddComponent<AudioSource>()));
+        Box("Bear", bear, Vector3.zero, new Vector3(0.5f, 0.5f, 0.5f), true, bear);
+        Add<BearAudioTrigger>(Box("BearAudioZone", null, new Vector3(0, 1, 6), new Vector3(4, 2, 2), true).gameObject, ("audioClip", new AudioClip("BearLine")));
+        Obj("DisableLight", null, 0, 3, 0).AddComponent<Light>().gameObject.AddComponent<DisableLight>();
+
+        foreach (var (age, z) in new[] { (PlayerRigidbodyController.Age.Kid, 10), (PlayerRigidbodyController.Age.Adult, 40), (PlayerRigidbodyController.Age.OldMan, 70) })
+        {
+            Add<TeleportToNextLevel>(Box(age + "Zone", null, new Vector3(0, 1, z), new Vector3(4, 2, 1), true).gameObject,
+                ("nextAge", age), ("teleportPos", Obj(age + "Target", null, 0, 0, z + 20)), ("hud", hud));
+        }
+        Add<HUD>(hud.gameObject, ("player", player));
+    }
+
+    /// <summary>A box collider on a new object, or on the given one.</summary>
+    private static BoxCollider Box(string name, GameObject parent, Vector3 position, Vector3 size, bool trigger = false, GameObject on = null)
+    {
+        var go = on ?? Obj(name, parent, position.x, position.y, position.z);
+        return Add<BoxCollider>(go, ("size", size), ("isTrigger", trigger));
     }
 
     private static GameObject Obj(string name, GameObject parent = null, float x = 0, float y = 0, float z = 0)

@@ -31,6 +31,19 @@ public static class Play
 
     public static bool Active(string name) => Show(name).Contains("active=True");
 
+    public static GameObject Find(string name) => EngineHost.All.First(go => go.name == name);
+
+    public static T Get<T>(string name) => Find(name).GetComponent<T>();
+
+    /// <summary>The player's speed across the floor.</summary>
+    public static float Speed()
+    {
+        var v = Get<Rigidbody>("Player").linearVelocity;
+        return new Vector3(v.x, 0, v.z).magnitude;
+    }
+
+    public static void MovePlayer(float x, float z) => Find("Player").transform.position = new Vector3(x, 0, z);
+
     public static float Mixer(string name) => Scenes.Mixer.GetFloat(name, out var v) ? v : float.NaN;
 
     private static string Capture(Action action)

@@ -78,6 +78,17 @@ namespace UnityEngine
             Input.EndFrame();
         }
 
+        /// <summary>The window loses or regains focus; losing it frees the cursor.</summary>
+        public static void SetFocus(bool hasFocus)
+        {
+            if (!hasFocus)
+            {
+                Cursor.lockState = CursorLockMode.None;
+                Cursor.visible = true;
+            }
+            Send("OnApplicationFocus", hasFocus);
+        }
+
         internal static IEnumerable<MonoBehaviour> Behaviours() =>
             objects.ToList().SelectMany(go => go.components.OfType<MonoBehaviour>().ToList());
 
