@@ -1,6 +1,7 @@
 // The scenes, built in code as Unity would load them from scene files: each object with its
 // components and their serialized fields set.
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using TMPro;
 using UnityEngine;
@@ -110,6 +111,63 @@ public static class Scenes
                 ("nextAge", age), ("teleportPos", Obj(age + "Target", null, 0, 0, z + 20)), ("hud", hud));
         }
         Add<HUD>(hud.gameObject, ("player", player));
+        Mechanisms();
+    }
+
+    /// <summary>One of each mechanism: the interactables stand at the camera's height along z = -3, what they drive behind them.</summary>
+    private static void Mechanisms()
+    {
+        var lever = Lever("Lever", 0, false);
+        var door = Obj("Door", null, 0, 0, -6);
+        Add<Door>(door, ("_doorMoveObject", Obj("DoorPanel", door, 0, 1, 0).transform), ("toggleTrigger", lever));
+
+        var ventil = Interactable<Ventil>("Ventil", 3, InteractebleObjectType.Clickable, ("isMoveBack", true));
+        var lift = Obj("Lift", null, 3, 0, -6);
+        Add<Podemnic>(lift, ("_podemnicMoveObject", Obj("LiftPlatform", lift).transform), ("toggleTrigger", ventil.GetComponent<ToggleTrigger>()));
+
+        Interactable<Battery>("Battery1", 6, InteractebleObjectType.PickUpable);
+        Interactable<Battery>("Battery2", 7, InteractebleObjectType.PickUpable);
+        var sockets = new List<BatteryPoint>();
+        foreach (var (name, x) in new[] { ("Socket1", 9), ("Socket2", 10) })
+        {
+            sockets.Add(Box(name, null, new Vector3(x, 0.8f, -3), new Vector3(0.6f, 0.6f, 0.6f), true).gameObject.AddComponent<BatteryPoint>());
+        }
+        var mechanism = Add<MechanismWithBatteries>(Obj("BatteryMechanism", null, 9.5f, 0, -4), ("_points", sockets));
+        var wall = Obj("Wall", null, 9.5f, 0, -6);
+        Add<FallingScreenWall>(wall, ("_moveObject", Obj("WallScreen", wall).transform), ("toggleTrigger", mechanism.GetComponent<ToggleTrigger>()));
+
+        var plate = Box("Plate", null, new Vector3(13, 0.25f, -3), new Vector3(1.5f, 0.5f, 1.5f), true).gameObject;
+        var plateLight = Obj("PlateLight", plate, 0, 1, 0).AddComponent<Light>();
+        plateLight.intensity = 0.2f;
+        Add<WorldMassButton>(plate, ("_buttonMoveObject", Obj("PlateTop", plate).transform), ("isMoveBack", true), ("plateLight", plateLight));
+        var returnLever = Lever("ReturnLever", 15, true);
+        var twoTriggerDoor = Obj("TwoTriggerDoor", null, 14, 0, -6);
+        Add<DoorTwoTriggers>(twoTriggerDoor, ("_doorMoveObject", Obj("TwoTriggerDoorPanel", twoTriggerDoor, 0, 1, 0).transform),
+            ("toggleTrigger", plate.GetComponent<ToggleTrigger>()), ("toggleTrigger2", returnLever));
+        var twoTriggerWall = Obj("TwoTriggerWall", null, 14, 0, -8);
+        Add<FallingScreenWallTwoTriggers>(twoTriggerWall, ("_moveObject", Obj("TwoTriggerWallScreen", twoTriggerWall).transform),
+            ("toggleTrigger", plate.GetComponent<ToggleTrigger>()), ("toggleTrigger2", returnLever));
+
+        var damageLever = Lever("DamageLever", -6, false);
+        var zone = Box("DamageZone", null, new Vector3(-9, 1, -3), new Vector3(2, 2, 2), true).gameObject;
+        Add<DamageZone>(zone, ("toggleTrigger", damageLever), ("objectIfDamageEnabled", Obj("DamageEffect", zone)));
+
+        Interactable<Cat>("Cat", -2, InteractebleObjectType.PickUpable);
+    }
+
+    private static ToggleTrigger Lever(string name, float x, bool moveBack)
+    {
+        var lever = Interactable<Lever>(name, x, InteractebleObjectType.Clickable, ("isMoveBack", moveBack));
+        Add<Lever>(lever.gameObject, ("moveLeverObject", Obj(name + "Handle", lever.gameObject).transform));
+        return lever.GetComponent<ToggleTrigger>();
+    }
+
+    /// <summary>An interactable at (x, 0.8, -3) with its collider and renderer (the cat's is skinned).</summary>
+    private static T Interactable<T>(string name, float x, InteractebleObjectType type, params (string, object)[] fields) where T : InteractebleObject
+    {
+        var go = Box(name, null, new Vector3(x, 0.8f, -3), new Vector3(0.4f, 0.4f, 0.4f)).gameObject;
+        var renderer = typeof(T) == typeof(Cat) ? ("_skinnedRenderer", (object)go.AddComponent<SkinnedMeshRenderer>()) : ("_renderer", go.AddComponent<MeshRenderer>());
+        return Add<T>(go, fields.Append(("Type", type)).Append(renderer).ToArray());
     }
 
     /// <summary>A box collider on a new object, or on the given one.</summary>

@@ -110,6 +110,12 @@ public class DamageZone : MonoBehaviour
             objectIfDamageEnabled.SetActive(true);
         }
         
+        // Start activates once through the trigger's subscription and once directly; one damage loop
+        // must run, not one per call.
+        if (damageCoroutine != null)
+        {
+            StopCoroutine(damageCoroutine);
+        }
         damageCoroutine = StartCoroutine(CheckDamagePlayer());
     }
 

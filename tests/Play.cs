@@ -42,6 +42,29 @@ public static class Play
         return new Vector3(v.x, 0, v.z).magnitude;
     }
 
+    /// <summary>A new start with the player turned to face the mechanisms along z = -3.</summary>
+    public static void StartFacingMechanisms()
+    {
+        Start();
+        Run("axis Mouse X 90", "wait 0", "axis Mouse X 0");
+    }
+
+    /// <summary>Stands in front of the mechanism at x and lets a frame look at it.</summary>
+    public static void StandAt(float x, float z = -1.5f)
+    {
+        MovePlayer(x, z);
+        Run("wait 0");
+    }
+
+    public static string Click() => Run("down Mouse0", "wait 0", "up Mouse0", "wait 0");
+
+    public static bool Outlined(string name) =>
+        ((Get<MeshRenderer>(name)?.renderingLayerMask ?? Get<SkinnedMeshRenderer>(name).renderingLayerMask) & (1u << ((int)CustomRenderingLayers.PlayerLook - 1))) != 0;
+
+    public static float Y(string name) => Find(name).transform.position.y;
+
+    public static float Pitch(string name) => Find(name).transform.localEulerAngles.x;
+
     public static void MovePlayer(float x, float z) => Find("Player").transform.position = new Vector3(x, 0, z);
 
     public static float Mixer(string name) => Scenes.Mixer.GetFloat(name, out var v) ? v : float.NaN;
