@@ -27,7 +27,7 @@ public class MechanismTests
         Assert.True(battery.InHand);
         Play.StandAt(7);
         Play.Run("wait 1");
-        Assert.Equal(0f, Vector3.Distance(Play.Find("HandPoint").transform.position, battery.transform.position), 1);
+        Assert.Equal(0f, (Play.Find("HandPoint").transform.position - battery.transform.position).magnitude, 1);
         Assert.False(Play.Outlined("Battery2"));
         Play.Click();
         Assert.False(battery.InHand);

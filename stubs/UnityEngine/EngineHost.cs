@@ -98,10 +98,7 @@ namespace UnityEngine
         {
             foreach (var mb in Running())
             {
-                if (mb.onEnabled && !mb.destroyed)
-                {
-                    mb.Send(message, args);
-                }
+                mb.Send(message, args);
             }
         }
 
@@ -300,8 +297,11 @@ namespace UnityEngine
     public enum KeyCode
     {
         None,
-        A, C, D, S, W, Space, Escape, LeftShift, LeftControl,
-        Mouse0, Mouse1, Mouse2
+        C,
+        W,
+        LeftShift,
+        LeftControl,
+        Mouse0
     }
 
     public static class Input
@@ -343,8 +343,7 @@ namespace UnityEngine
     public enum CursorLockMode
     {
         None,
-        Locked,
-        Confined
+        Locked
     }
 
     public static class Cursor
