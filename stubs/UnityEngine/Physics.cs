@@ -147,7 +147,7 @@ namespace UnityEngine
     {
         private static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
 
-        private static IEnumerable<Collider> Colliders() =>
+        private static List<Collider> Colliders() =>
             EngineHost.objects.SelectMany(go => go.components.OfType<Collider>()).Where(c => c.live).ToList();
 
         internal static void Clear() => touching.Clear();
@@ -158,7 +158,7 @@ namespace UnityEngine
             {
                 rb.Move(dt);
             }
-            var all = Colliders().ToList();
+            var all = Colliders();
             var now = new HashSet<(Collider, Collider)>();
             for (int i = 0; i < all.Count; i++)
             {
