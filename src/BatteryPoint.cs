@@ -27,11 +27,12 @@ public class BatteryPoint : MonoBehaviour
     }
 
     /// <summary>
-    /// A battery is seated only once the player lets go of it while it is still inside the trigger.
+    /// A battery is seated only once the player lets go of it while it is still inside the trigger,
+    /// and only in an empty socket.
     /// </summary>
     void OnTriggerStay(Collider other)
     {
-        if (_currentObject == null)
+        if (_currentObject == null || IsEnabled)
         {
             return;
         }
@@ -44,7 +45,7 @@ public class BatteryPoint : MonoBehaviour
 
     void OnTriggerExit(Collider other)
     {
-        if (_currentObject == null)
+        if (_currentObject == null || other.gameObject != _currentObject.gameObject)
         {
             return;
         }

@@ -45,7 +45,7 @@ public class DamageZone : MonoBehaviour
                 {
                     Activate();
                 }
-            });
+            }).AddTo(this);
             
             // The trigger's current state overrides initialIsActive: off means damaging.
             isActive = !toggleTrigger.IsOn.Value;

@@ -20,7 +20,8 @@ public sealed class DerivedState<TOut, TIn> : IObservable<TOut>, IDisposable
     public IDisposable Subscribe(IObserver<TOut> observer)
     {
         observer.OnNext(val.Value);
-        return val.Subscribe(observer);
+        // The state replays its current value on subscribe; it was sent just above.
+        return val.Skip(1).Subscribe(observer);
     }
 
     public void Dispose()

@@ -46,7 +46,7 @@ public class Door : MonoBehaviour
             {
                 Off();
             }
-        });
+        }).AddTo(this);
 
         if (toggleTrigger.IsOn.Value)
         {

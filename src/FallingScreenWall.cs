@@ -39,7 +39,7 @@ public class FallingScreenWall : MonoBehaviour
             {
                 Off();
             }
-        });
+        }).AddTo(this);
 
         if (toggleTrigger.IsOn.Value)
         {

@@ -49,7 +49,7 @@ public class Podemnic : MonoBehaviour
             {
                 Off();
             }
-        });
+        }).AddTo(this);
 
         // A trigger already on at Start snaps the lift up with no animation.
         if (toggleTrigger.IsOn.Value)

@@ -29,7 +29,8 @@ public sealed class ReactiveState<T> : IObservable<T>, IDisposable
     public IDisposable Subscribe(IObserver<T> observer)
     {
         observer.OnNext(val.Value);
-        return val.Subscribe(observer);
+        // The property replays its current value on subscribe; it was sent just above.
+        return val.Skip(1).Subscribe(observer);
     }
 
     public void Dispose()

@@ -1,5 +1,5 @@
-// Stand-in for UniRx: ReactiveProperty, Subscribe with a lambda, CombineLatest and AddTo, handing
-// the reactive work on to System.Reactive.
+// Stand-in for UniRx: ReactiveProperty, Subscribe with a lambda, CombineLatest, Skip and AddTo,
+// handing the reactive work on to System.Reactive.
 using System;
 using System.Collections.Generic;
 using System.Reactive.Linq;
@@ -40,6 +40,8 @@ namespace UniRx
     {
         public static IDisposable Subscribe<T>(this IObservable<T> source, Action<T> onNext) =>
             System.ObservableExtensions.Subscribe(source, onNext);
+
+        public static IObservable<T> Skip<T>(this IObservable<T> source, int count) => Observable.Skip(source, count);
 
         public static IObservable<TResult> CombineLatest<TLeft, TRight, TResult>(this IObservable<TLeft> left, IObservable<TRight> right, Func<TLeft, TRight, TResult> selector) =>
             Observable.CombineLatest(left, right, selector);

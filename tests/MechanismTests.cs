@@ -100,6 +100,14 @@ public class MechanismTests
         Assert.False(Play.Get<ToggleTrigger>("BatteryMechanism").IsOn.Value);
         Play.Run("wait 0.5");
         Assert.Equal(0f, Play.Pitch("WallScreen"), 1);
+
+        // A full socket takes no second battery.
+        Play.StandAt(9);
+        Play.Run("wait 0.5");
+        Play.Click();
+        Play.Run("wait 0.1");
+        Assert.False(Play.Get<Battery>("Battery2").IsActiveted);
+        Assert.True(Play.Get<Battery>("Battery1").IsActiveted);
     }
 
     [Fact]

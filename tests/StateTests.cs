@@ -12,6 +12,7 @@ public class StateTests
         var state = new ReactiveState<int>(1);
         var seen = new List<int>();
         state.Subscribe(v => seen.Add(v));
+        Assert.Equal(new[] { 1 }, seen);
         seen.Clear();
 
         state.Value = 1;
@@ -27,6 +28,7 @@ public class StateTests
         var canRun = new DerivedState<bool, float>(source, v => v > 0f, false);
         var seen = new List<bool>();
         canRun.Subscribe(v => seen.Add(v));
+        Assert.Equal(new[] { true }, seen);
         seen.Clear();
 
         Assert.True(canRun.Value);
