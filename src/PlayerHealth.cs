@@ -54,14 +54,14 @@ public class PlayerHealth : MonoBehaviour
     
     private IEnumerator DeathScreen()
     {
-        HUD _hud = hud;
+        HUD activeHud = hud;
         
         if (G.ui)
         {
-            _hud = G.ui.game.hud;
+            activeHud = G.ui.game.hud;
         }
         
-        yield return _hud.DimScreen("Жизнь субьекта X315 закончена");
+        yield return activeHud.DimScreen("Жизнь субьекта X315 закончена");
         
         yield return new WaitForSeconds(0.5f);
         Application.Quit();

@@ -36,12 +36,12 @@ public class TeleportToNextLevel : MonoBehaviour
 
     private IEnumerator TransitionScreen(PlayerRigidbodyController player)
     {
-        HUD _hud = hud;
+        HUD activeHud = hud;
         
         // When G.ui exists, its HUD is used in place of the serialized one.
         if (G.ui)
         {
-            _hud = G.ui.game.hud;
+            activeHud = G.ui.game.hud;
         }
 
         string text = "";
@@ -58,7 +58,7 @@ public class TeleportToNextLevel : MonoBehaviour
             text = "еще одна безымянная жизнь";
         }
         
-        yield return _hud.DimScreen(text);
+        yield return activeHud.DimScreen(text);
         
         if (nextAge == PlayerRigidbodyController.Age.OldMan)
         {
@@ -69,7 +69,7 @@ public class TeleportToNextLevel : MonoBehaviour
         {
             yield return player.TeleportTo(teleportPos.transform);
             player.SetAge(nextAge);
-            yield return _hud.RevealScreen();
+            yield return activeHud.RevealScreen();
         }
     }
 }
