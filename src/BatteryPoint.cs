@@ -50,10 +50,7 @@ public class BatteryPoint : MonoBehaviour
             return;
         }
         
-        if (_currentObject != null)
-        {
-            _currentObject = null;
-        }
+        _currentObject = null;
     }
 
     private void SetEnableBattery()
