@@ -36,7 +36,7 @@ public class SettingsPanel : UIPanel
     private void ChangeMusicAudio(float value)
     {
         G.audio.SetMixerVolume("Music", value);
-        // Only the in-memory value changes; nothing here writes the save file.
+        // The Data setter also writes the save file.
         G.data.musicValueNormalize = value;
     }
 
