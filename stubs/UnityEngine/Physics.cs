@@ -113,10 +113,11 @@ namespace UnityEngine
                 var h = halfSize;
                 var rot = transform.rotation;
                 var c = transform.position + rot * center;
+                Vector3 ax = rot * new Vector3(h.x, 0, 0), ay = rot * new Vector3(0, h.y, 0), az = rot * new Vector3(0, 0, h.z);
                 var e = new Vector3(
-                    MathF.Abs((rot * new Vector3(h.x, 0, 0)).x) + MathF.Abs((rot * new Vector3(0, h.y, 0)).x) + MathF.Abs((rot * new Vector3(0, 0, h.z)).x),
-                    MathF.Abs((rot * new Vector3(h.x, 0, 0)).y) + MathF.Abs((rot * new Vector3(0, h.y, 0)).y) + MathF.Abs((rot * new Vector3(0, 0, h.z)).y),
-                    MathF.Abs((rot * new Vector3(h.x, 0, 0)).z) + MathF.Abs((rot * new Vector3(0, h.y, 0)).z) + MathF.Abs((rot * new Vector3(0, 0, h.z)).z));
+                    MathF.Abs(ax.x) + MathF.Abs(ay.x) + MathF.Abs(az.x),
+                    MathF.Abs(ax.y) + MathF.Abs(ay.y) + MathF.Abs(az.y),
+                    MathF.Abs(ax.z) + MathF.Abs(ay.z) + MathF.Abs(az.z));
                 return new Bounds { min = c - e, max = c + e };
             }
         }
