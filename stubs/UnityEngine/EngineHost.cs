@@ -123,7 +123,7 @@ namespace UnityEngine
             }
         }
 
-        private static GameObject Root(GameObject go)
+        internal static GameObject Root(GameObject go)
         {
             var t = go.transform;
             while (t.parent != null)
@@ -163,7 +163,7 @@ namespace UnityEngine
                 mb.Send("Awake");
             }
             bool active = mb.gameObject.activeInHierarchy;
-            bool want = active && mb.enabled && !mb.destroyed;
+            bool want = active && mb.enabled;
             if (want && !mb.onEnabled)
             {
                 mb.onEnabled = true;
